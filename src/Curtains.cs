@@ -12,6 +12,7 @@ public class Curtains : Singleton.Singleton<Curtains>
     {
         if (!IsOpen)
         {           
+            IsOpen = true;
             // Opening also cross-fades the music to GameTheme.
             animator.SetTrigger("Open");
             AudioManager.Instance.Play(GameManager.Instance,"Curtains");
@@ -23,6 +24,7 @@ public class Curtains : Singleton.Singleton<Curtains>
     {
         if (IsOpen)
         {
+            IsOpen = false;
             animator.SetTrigger("Close");
             // Close plays through its own serialized source rather than through AudioManager.
             source.clip = curtainSound;
