@@ -39,12 +39,15 @@ namespace UnityEngine
                 {
                     ((GameObject)pair.Value).active = part.active;
                 }
-                for (Type type = pair.Key.GetType(); pair.Key is Component && pair.Key is not Transform && type != typeof(Component); type = type.BaseType)
+                else if (pair.Key is not Transform)
                 {
-                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    for (Type type = pair.Key.GetType(); type != typeof(Component); type = type.BaseType)
                     {
-                        object value = field.GetValue(pair.Key);
-                        field.SetValue(pair.Value, value is Object reference && clones.TryGetValue(reference, out Object clone) ? clone : value);
+                        foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        {
+                            object value = field.GetValue(pair.Key);
+                            field.SetValue(pair.Value, value is Object reference && clones.TryGetValue(reference, out Object clone) ? clone : value);
+                        }
                     }
                 }
             }
