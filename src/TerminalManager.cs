@@ -14,9 +14,9 @@ public class TerminalManager : Singleton.Singleton<TerminalManager>
 	[SerializeField] private Dropdown firstDropdown;
 	[SerializeField] private Dropdown secondDropdown;
 
-	private int loggedInBefore = 0;
-	private int loggedInBefore21 = 0;
-	private int loggedInBefore22 = 0;
+	private int loggedInBefore = -1;
+	private int loggedInBefore21 = -1;
+	private int loggedInBefore22 = -1;
 
 	/// <summary>
 	/// Makes the extra subtitle for option 1 show only the first time.
@@ -145,7 +145,7 @@ public class TerminalManager : Singleton.Singleton<TerminalManager>
 
 					SetNessieRotate();
 					Debug.Log("Rotate Ness...");
-					Nessie.Instance.headlost = false;
+					ResetNessieLoseHead();
 					break;
 				case 2:
 					ResetNessieLoseHead();
@@ -473,7 +473,7 @@ public class TerminalManager : Singleton.Singleton<TerminalManager>
 
 	public void KrakenDisableRotate()
 	{
-		if(krakenrotating) return;
+		if(!krakenrotating) return;
 		krakenrotating = false;
 		krAnimator.SetTrigger("Disappear");
 	}

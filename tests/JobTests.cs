@@ -56,8 +56,12 @@ public class JobTests : SceneTest
     {
         ToStageOne();
 
+        Play("terminal", "choose 0");
+        Assert.Contains("Losing head...", Screen);
+
         Play("terminal", "choose 1", "wait 3");
         Assert.True(Nessie.Instance.rotating);
+        Assert.Contains("Nessie: UnloseHead", Screen);
         Assert.Equal("That looks... kinda alright? Maybe better try again...", Scene.Subtitle.text);
         Assert.Null(GameObject.Find("Window"));
 
@@ -102,6 +106,9 @@ public class JobTests : SceneTest
     public void TheSecondRepairEndsWithATicklishKraken()
     {
         ToStageTwo();
+
+        Play("choose 0 0", "terminal");
+        Assert.Contains("Chose windmills", Screen);
 
         Play("choose 2 0");
         Assert.Contains("Chose kraken\nrotate\nWindmills: StopRotate\nKraken: Rotate\n", Screen);
