@@ -196,7 +196,7 @@ public class AudioManager : SingletonDontDestroyOnLoad<AudioManager>
                 () =>
                 {
                     fader[0] = null;
-                    PlayingAudioSources.Remove(nextPlaying);
+                    PlayingAudioSources.Remove(currentPlaying);
                 }
             );
             StartCoroutine(fader[0]);
@@ -237,11 +237,14 @@ public class AudioManager : SingletonDontDestroyOnLoad<AudioManager>
     /// </summary>
     public void SetAtmosphereCutsceneMode(bool active)
     {
-        // Call only after PlayAtmosphere has created the sources. It sets both, including the
-        // inactive one.
+        // Call only after PlayAtmosphere has created the sources. A source faded out to 0% stays
+        // silent.
         for (int i = 0; i < atmosphericSources.Length; i++)
         {
-            atmosphericSources[i].volume = active ? CutsceneModeVolume : 1f;
+            if (atmosphericSources[i].volume > 0)
+            {
+                atmosphericSources[i].volume = active ? CutsceneModeVolume : 1f;
+            }
         }
     }
 
@@ -256,9 +259,9 @@ public class AudioManager : SingletonDontDestroyOnLoad<AudioManager>
         // Waits one clip length in scaled game time.
         yield return new WaitForSeconds(source.clip.length);
 
-        // The source may already be gone with its object. Looping sources are never cleaned up
-        // here.
-        if (source && !source.loop)
+        // A source already gone with its object is cleaned up too. A looping source that is still
+        // there is never cleaned up here.
+        if (!source || !source.loop)
         {
             AudioClipEnded(audio, onEnd);
         }

@@ -89,8 +89,12 @@ public class RuleTests : SceneTest
         Assert.Equal(1, game.volume);
 
         audio.SetAtmosphereCutsceneMode(true);
-        Assert.Equal(audio.CutsceneModeVolume, theme.volume);
+        Assert.Equal(0, theme.volume);
         Assert.Equal(audio.CutsceneModeVolume, game.volume);
+
+        audio.SetAtmosphereCutsceneMode(false);
+        Assert.Equal(0, theme.volume);
+        Assert.Equal(1, game.volume);
     }
 
     static AudioSource Music(AudioManager audio, string clip) =>
