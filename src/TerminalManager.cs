@@ -14,14 +14,14 @@ public class TerminalManager : Singleton.Singleton<TerminalManager>
 	[SerializeField] private Dropdown firstDropdown;
 	[SerializeField] private Dropdown secondDropdown;
 
-	private int loggedInBefore = -1;
-	private int loggedInBefore21 = -1;
-	private int loggedInBefore22 = -1;
+	private int lastChoice = -1;
+	private int lastFirstChoice = -1;
+	private int lastSecondChoice = -1;
 
 	/// <summary>
 	/// Makes the extra subtitle for option 1 show only the first time.
 	/// </summary>
-	private bool firsttime;
+	private bool extraSubtitleShown;
 
 
 	public bool approtate;
@@ -114,18 +114,17 @@ public class TerminalManager : Singleton.Singleton<TerminalManager>
 	/// <summary>
 	/// Refuses the same choice twice in a row. A stored -1 accepts any value.
 	/// </summary>
-	private bool CheckLoggedInBefore(int value)
+	private bool IsNewChoice(int value)
 	{
-		bool checkValues = (value == loggedInBefore);
-		if (loggedInBefore == -1) return true; // you didn't log in yet this means you can log in
-		return (!checkValues); // you logged in then you will log out
+		if (lastChoice == -1) return true; // nothing chosen yet
+		return value != lastChoice;
 	}
 
 	private void First()
 	{
-		if (CheckLoggedInBefore(dropdown.value))
+		if (IsNewChoice(dropdown.value))
 		{
-			loggedInBefore = dropdown.value;
+			lastChoice = dropdown.value;
 			// Cases follow the dropdown option order.
 			switch (dropdown.value)
 			{
@@ -137,10 +136,10 @@ public class TerminalManager : Singleton.Singleton<TerminalManager>
 				case 1:
 					UnsinkShip();
 					Subtitles.Instance.DisplayTextFirst("Sailing beyond the sunset...");
-					if(!firsttime)
+					if(!extraSubtitleShown)
 					{ 
 						Subtitles.Instance.DisplayTextFirst("That looks... kinda alright? Maybe better try again...");
-						firsttime = true;
+						extraSubtitleShown = true;
 					}
 
 					SetNessieRotate();
@@ -213,19 +212,18 @@ public class TerminalManager : Singleton.Singleton<TerminalManager>
 	/// <summary>
 	/// Refuses the pair only when both values match the last accepted pair.
 	/// </summary>
-	private bool CheckLoggedInBeforeTwice(int first, int second)
+	private bool IsNewChoicePair(int first, int second)
 	{
-		bool checkValues = (first == loggedInBefore21 && second == loggedInBefore22);
-		if (loggedInBefore21 == -1 || loggedInBefore22 == -1) return true; // you didn't log in yet this means you can log in
-		return (!checkValues); // you logged in then you will log out
+		if (lastFirstChoice == -1 || lastSecondChoice == -1) return true; // nothing chosen yet
+		return !(first == lastFirstChoice && second == lastSecondChoice);
 	}
 
 	private void Second()
 	{
-		if (CheckLoggedInBeforeTwice(firstDropdown.value, secondDropdown.value))
+		if (IsNewChoicePair(firstDropdown.value, secondDropdown.value))
 		{
-			loggedInBefore21 = firstDropdown.value;
-			loggedInBefore22 = secondDropdown.value;
+			lastFirstChoice = firstDropdown.value;
+			lastSecondChoice = secondDropdown.value;
 
 			EventTypes first = EventTypes.None;
 			EventTypes second = EventTypes.None;
