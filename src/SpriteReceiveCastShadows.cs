@@ -6,9 +6,9 @@ public class SpriteReceiveCastShadows : MonoBehaviour
     void Start()
     {
         // Shadow settings are applied once, to whatever Renderer is on this object.
-        var mat = GetComponent<Renderer>();
-        mat.receiveShadows = true;
-        mat.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+        var renderer = GetComponent<Renderer>();
+        renderer.receiveShadows = true;
+        renderer.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
 
     }
 

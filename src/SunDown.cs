@@ -38,15 +38,15 @@ public class SunDown : Singleton.Singleton<SunDown>
     /// </summary>
     private void OnDestroy()
     {
-        Vignette temp;
-        vol.profile.TryGet(typeof(Vignette), out temp);
+        Vignette vignette;
+        vol.profile.TryGet(typeof(Vignette), out vignette);
 
-        ColorAdjustments temp2;
-        vol.profile.TryGet(typeof(ColorAdjustments), out temp2);
-        temp2.colorFilter = new ColorParameter(curfilter);
+        ColorAdjustments colorAdjustments;
+        vol.profile.TryGet(typeof(ColorAdjustments), out colorAdjustments);
+        colorAdjustments.colorFilter = new ColorParameter(curfilter);
 
-        temp.center = new Vector2Parameter(curcenter);
-        temp.intensity = new ClampedFloatParameter(curintensity, 0, 1);
+        vignette.center = new Vector2Parameter(curcenter);
+        vignette.intensity = new ClampedFloatParameter(curintensity, 0, 1);
     }
 
     IEnumerator Exec()
