@@ -243,7 +243,7 @@ public class AudioManager : SingletonDontDestroyOnLoad<AudioManager>
         {
             if (atmosphericSources[i].volume > 0)
             {
-                atmosphericSources[i].volume = active ? CutsceneModeVolume : 1f;
+                atmosphericSources[i].volume = active ? CutsceneModeVolume : DEFAULT_VOLUME;
             }
         }
     }

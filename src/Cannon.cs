@@ -19,7 +19,7 @@ public class Cannon : Singleton.Singleton<Cannon>
     {
         // Uses the spawn point's z as the depth for the screen-to-world conversion. The aim is the
         // normalised offset from the spawn point to the mouse.
-        var direction = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, bulletStartPosition.transform.position.z)) - bulletStartPosition.transform.position;
+        var direction = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, bulletStartPosition.position.z)) - bulletStartPosition.position;
         direction.Normalize();
 
         // Fires only during the first minigame, and only while the pointer is not over a

@@ -18,7 +18,7 @@ public class WindTickle : MonoBehaviour
             Kraken.Instance.Hurt();
         }
         print("enter");
-        SingletonDontDestroyOnLoad<AudioManager>.Instance.Play(this, "Giggle");
+        AudioManager.Instance.Play(this, "Giggle");
         tickanim.Play("tickle");
     }
 
